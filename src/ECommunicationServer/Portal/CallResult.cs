@@ -1,0 +1,10 @@
+using System;
+
+namespace ECommunicationServer.Portal
+{
+  [Serializable]
+  class CallResult
+  {
+    public IRemoteExecutable ReturnObject { get; set; }
+  }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace ECommunicationServer.Portal.Hosts
+{
+  [AttributeUsage(AttributeTargets.Parameter)]
+  public class OptionalAttribute : Attribute
+  {
+    public OptionalAttribute()
+    {
+      
+    }
+  }
+}

@@ -1,0 +1,380 @@
+namespace ECommunicationServer.Services.InfoRegPojKeKapitaciWebReference {
+    using System;
+    using System.Web.Services;
+    using System.Diagnostics;
+    using System.Web.Services.Protocols;
+    using System.Xml.Serialization;
+    
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.17929")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Web.Services.WebServiceBindingAttribute(Name="InfoRegPojKeKapitaciB2BBinding", Namespace="http://xmlns.gemsystem.cz/InfoRegPojKeKapitaciB2B")]
+    public partial class InfoRegPojKeKapitaciB2B : WebReferences.EkrSoapHttpClientProtocol {
+        
+        private System.Threading.SendOrPostCallback processOperationCompleted;
+        
+        private bool useDefaultCredentialsSetExplicitly;
+
+        /// <remarks/>
+        public InfoRegPojKeKapitaciB2B() {
+            if ((this.IsLocalFileSystemWebService(this.Url) == true)) {
+                this.UseDefaultCredentials = true;
+                this.useDefaultCredentialsSetExplicitly = false;
+            }
+            else {
+                this.useDefaultCredentialsSetExplicitly = true;
+            }
+        }
+        
+        public new string Url {
+            get {
+                return base.Url;
+            }
+            set {
+                if ((((this.IsLocalFileSystemWebService(base.Url) == true) 
+                            && (this.useDefaultCredentialsSetExplicitly == false)) 
+                            && (this.IsLocalFileSystemWebService(value) == false))) {
+                    base.UseDefaultCredentials = false;
+                }
+                base.Url = value;
+            }
+        }
+        
+        public new bool UseDefaultCredentials {
+            get {
+                return base.UseDefaultCredentials;
+            }
+            set {
+                base.UseDefaultCredentials = value;
+                this.useDefaultCredentialsSetExplicitly = true;
+            }
+        }
+        
+        /// <remarks/>
+        public event processCompletedEventHandler processCompleted;
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("process", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Bare)]
+        [return: System.Xml.Serialization.XmlElementAttribute("infoRegPojKeKapitaciB2BOdpoved", Namespace="http://xmlns.gemsystem.cz/InfoRegPojKeKapitaciB2B")]
+        public kapitacniRegistraceResponse process([System.Xml.Serialization.XmlElementAttribute(Namespace="http://xmlns.gemsystem.cz/InfoRegPojKeKapitaciB2B")] kapitacniRegistrace infoRegPojKeKapitaciB2BPozadavek) {
+            object[] results = this.Invoke("process", new object[] {
+                        infoRegPojKeKapitaciB2BPozadavek});
+            return ((kapitacniRegistraceResponse)(results[0]));
+        }
+        
+        /// <remarks/>
+        public void processAsync(kapitacniRegistrace infoRegPojKeKapitaciB2BPozadavek) {
+            this.processAsync(infoRegPojKeKapitaciB2BPozadavek, null);
+        }
+        
+        /// <remarks/>
+        public void processAsync(kapitacniRegistrace infoRegPojKeKapitaciB2BPozadavek, object userState) {
+            if ((this.processOperationCompleted == null)) {
+                this.processOperationCompleted = new System.Threading.SendOrPostCallback(this.OnprocessOperationCompleted);
+            }
+            this.InvokeAsync("process", new object[] {
+                        infoRegPojKeKapitaciB2BPozadavek}, this.processOperationCompleted, userState);
+        }
+        
+        private void OnprocessOperationCompleted(object arg) {
+            if ((this.processCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.processCompleted(this, new processCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+        
+        /// <remarks/>
+        public new void CancelAsync(object userState) {
+            base.CancelAsync(userState);
+        }
+        
+        private bool IsLocalFileSystemWebService(string url) {
+            if (((url == null) 
+                        || (url == string.Empty))) {
+                return false;
+            }
+            System.Uri wsUri = new System.Uri(url);
+            if (((wsUri.Port >= 1024) 
+                        && (string.Compare(wsUri.Host, "localHost", System.StringComparison.OrdinalIgnoreCase) == 0))) {
+                return true;
+            }
+            return false;
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.18047")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://xmlns.gemsystem.cz/InfoRegPojKeKapitaciB2B")]
+    public partial class kapitacniRegistrace {
+        
+        private string cisloPojistenceField;
+        
+        private System.DateTime kDatuField;
+        
+        private bool kDatuFieldSpecified;
+        
+        /// <remarks/>
+        public string cisloPojistence {
+            get {
+                return this.cisloPojistenceField;
+            }
+            set {
+                this.cisloPojistenceField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(DataType="date")]
+        public System.DateTime kDatu {
+            get {
+                return this.kDatuField;
+            }
+            set {
+                this.kDatuField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool kDatuSpecified {
+            get {
+                return this.kDatuFieldSpecified;
+            }
+            set {
+                this.kDatuFieldSpecified = value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.18047")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://xmlns.gemsystem.cz/InfoRegPojKeKapitaciB2B")]
+    public partial class kodNazevTyp {
+        
+        private string kodField;
+        
+        private string nazevField;
+        
+        /// <remarks/>
+        public string kod {
+            get {
+                return this.kodField;
+            }
+            set {
+                this.kodField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public string nazev {
+            get {
+                return this.nazevField;
+            }
+            set {
+                this.nazevField = value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.18047")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://xmlns.gemsystem.cz/InfoRegPojKeKapitaciB2B")]
+    public partial class kodZkratkaTyp {
+        
+        private string kodField;
+        
+        private string zkratkaField;
+        
+        /// <remarks/>
+        public string kod {
+            get {
+                return this.kodField;
+            }
+            set {
+                this.kodField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public string zkratka {
+            get {
+                return this.zkratkaField;
+            }
+            set {
+                this.zkratkaField = value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.18047")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://xmlns.gemsystem.cz/InfoRegPojKeKapitaciB2B")]
+    public partial class kapitaceTyp {
+        
+        private string cisloPojistenceField;
+        
+        private string iCZField;
+        
+        private string iCPField;
+        
+        private string nazevSZZField;
+        
+        private kodZkratkaTyp zdravotniPojistovnaField;
+        
+        private kodNazevTyp odbornostField;
+        
+        private kodNazevTyp uzemniPracovisteField;
+        
+        private System.DateTime datumRegistraceField;
+        
+        /// <remarks/>
+        public string cisloPojistence {
+            get {
+                return this.cisloPojistenceField;
+            }
+            set {
+                this.cisloPojistenceField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public string ICZ {
+            get {
+                return this.iCZField;
+            }
+            set {
+                this.iCZField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public string ICP {
+            get {
+                return this.iCPField;
+            }
+            set {
+                this.iCPField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public string nazevSZZ {
+            get {
+                return this.nazevSZZField;
+            }
+            set {
+                this.nazevSZZField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public kodZkratkaTyp zdravotniPojistovna {
+            get {
+                return this.zdravotniPojistovnaField;
+            }
+            set {
+                this.zdravotniPojistovnaField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public kodNazevTyp odbornost {
+            get {
+                return this.odbornostField;
+            }
+            set {
+                this.odbornostField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public kodNazevTyp uzemniPracoviste {
+            get {
+                return this.uzemniPracovisteField;
+            }
+            set {
+                this.uzemniPracovisteField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(DataType="date")]
+        public System.DateTime datumRegistrace {
+            get {
+                return this.datumRegistraceField;
+            }
+            set {
+                this.datumRegistraceField = value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.18047")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://xmlns.gemsystem.cz/InfoRegPojKeKapitaciB2B")]
+    public partial class kapitacniRegistraceResponse {
+        
+        private kapitaceTyp kapitaceField;
+        
+        private StavVyrizeniPozadavkuTyp stavVyrizeniPozadavkuField;
+        
+        /// <remarks/>
+        public kapitaceTyp kapitace {
+            get {
+                return this.kapitaceField;
+            }
+            set {
+                this.kapitaceField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public StavVyrizeniPozadavkuTyp stavVyrizeniPozadavku {
+            get {
+                return this.stavVyrizeniPozadavkuField;
+            }
+            set {
+                this.stavVyrizeniPozadavkuField = value;
+            }
+        }
+    }
+
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.17929")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class processCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        internal processCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        /// <remarks/>
+        public kapitacniRegistraceResponse Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((kapitacniRegistraceResponse)(this.results[0]));
+            }
+        }
+    }
+}
