@@ -181,7 +181,7 @@ namespace ECommunicationServer
             string proxyName = null;
             if (remote)
             {
-                if (this.ClientSettings.GatewayIsValvivexServer)
+                if (this.ClientSettings.GatewayIsCgmServer)
                 {
                     proxyName = "ValvivexServerProxy";
                 }

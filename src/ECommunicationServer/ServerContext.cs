@@ -133,6 +133,9 @@ namespace ECommunicationServer
         {
             get
             {
+                if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                    return false;
+
                 var wi = WindowsIdentity.GetCurrent();
                 return wi != null && wi.User != null && wi.User.IsWellKnown(WellKnownSidType.LocalSystemSid);
             }
@@ -272,6 +275,8 @@ namespace ECommunicationServer
         public static string GetCurrentServiceName()
         {
             string serviceName = null;
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                return serviceName;
 
             int id = Process.GetCurrentProcess().Id;
             using (var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_Service where ProcessId = " + id.ToString()))

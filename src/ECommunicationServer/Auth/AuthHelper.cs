@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security.Principal;
 
-using CGM.Tools.Logging;
 
 namespace ECommunicationServer.Auth
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-using CGM.Tools.Exceptions;
+using VALVIVEX.Tools.Exceptions;
 
 namespace ECommunicationServer.Auth
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Security.Cryptography.X509Certificates;
 using CGM.Tools.Certificates;
-using cgm.lib.Certificates;
 using System.ComponentModel;
 
 namespace ECommunicationServer.Certificates

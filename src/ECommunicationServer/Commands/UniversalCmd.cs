@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using System.Security.Principal;
 using System.Reflection;
-using CGM.Security.Principal;
 using ECommunicationServer.Portal;
 
 namespace ECommunicationServer.Commands

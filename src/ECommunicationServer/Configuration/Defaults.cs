@@ -230,6 +230,59 @@ namespace ECommunicationServer.Configuration
         }
     }
     #endregion
+    #region B2BServicesElement
+
+    internal class B2BServicesElement : ConfigurationElement
+    {
+        [ConfigurationProperty("url")]
+        public string URL
+        {
+            get { return (string)this["url"]; }
+            set { this["url"] = value; }
+        }
+
+        [ConfigurationProperty("testUrl")]
+        public string TestURL
+        {
+            get { return (string)this["testUrl"]; }
+            set { this["testUrl"] = value; }
+        }
+
+        /// <summary>
+        /// Timeout of a B2B call in seconds.
+        /// </summary>
+        [ConfigurationProperty("timeout", DefaultValue = 60)]
+        public int Timeout
+        {
+            get { return (int)this["timeout"]; }
+            set { this["timeout"] = value; }
+        }
+    }
+    #endregion
+
+    #region PersistorElement
+
+    internal class PersistorElement : ConfigurationElement
+    {
+        /// <summary>
+        /// Assembly qualified name of the <see cref="ECommunicationServer.Persistence.IEKontrolPersistor"/> implementation.
+        /// </summary>
+        [ConfigurationProperty("type")]
+        public string Type
+        {
+            get { return (string)this["type"]; }
+            set { this["type"] = value; }
+        }
+
+        [ConfigurationProperty("connectionString")]
+        public string ConnectionString
+        {
+            get { return (string)this["connectionString"]; }
+            set { this["connectionString"] = value; }
+        }
+    }
+    #endregion
+
     #region TrustedHttpsCertificateElement
 
     internal class TrustedHttpsCertificateElement : ConfigurationElement
@@ -293,6 +346,15 @@ namespace ECommunicationServer.Configuration
             return ((ProxyElement)(element)).Name;
         }
 
+        /// <summary>
+        /// The proxies are added while the read-only <see cref="Defaults"/> section is deserialized;
+        /// Mono makes the collection read-only as soon as that section creates it.
+        /// </summary>
+        public override bool IsReadOnly()
+        {
+            return false;
+        }
+
         public ProxyElement GetSpecificProxy(string name)
         {
             if (String.IsNullOrEmpty(name))
@@ -312,6 +374,58 @@ namespace ECommunicationServer.Configuration
         }
     }
 
+    #endregion
+
+    #region ProxyElement
+
+    internal class ProxyElement : ConfigurationElement
+    {
+        [ConfigurationProperty("name", IsRequired = true, IsKey = true)]
+        public string Name
+        {
+            get { return (string)this["name"]; }
+            set { this["name"] = value; }
+        }
+
+        /// <summary>
+        /// Assembly qualified name of the proxy type.
+        /// </summary>
+        [ConfigurationProperty("type", IsRequired = true)]
+        public string Type
+        {
+            get { return (string)this["type"]; }
+            set { this["type"] = value; }
+        }
+
+        /// <summary>
+        /// Address of the server; {server} is replaced with the gateway server.
+        /// </summary>
+        [ConfigurationProperty("url")]
+        public string Url
+        {
+            get { return (string)this["url"]; }
+            set { this["url"] = value; }
+        }
+
+        [ConfigurationProperty("settings")]
+        public KeyValueConfigurationCollection Settings
+        {
+            get { return (KeyValueConfigurationCollection)this["settings"]; }
+        }
+    }
+    #endregion
+
+    #region DefaultProxyElement
+
+    internal class DefaultProxyElement : ConfigurationElement
+    {
+        [ConfigurationProperty("name")]
+        public string Name
+        {
+            get { return (string)this["name"]; }
+            set { this["name"] = value; }
+        }
+    }
     #endregion
 
     #region GatewayElement

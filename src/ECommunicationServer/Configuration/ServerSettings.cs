@@ -5,7 +5,6 @@ using System.Net;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using CGM.Tools;
 using CGM.Tools.Certificates;
 using CGM.Tools.Helpers;
 using System.Runtime.Serialization;

@@ -261,4 +261,30 @@ namespace ECommunicationServer.Services {
         static BooleanSwitch ssIntf = new BooleanSwitch(typeof(stavSmlouvyICPICPPB2BWebMethodWrapper).Name.ToLowerInvariant(), $"Protokoluje rozhranni {typeof(stavSmlouvyICPICPPB2BWebMethodWrapper)}", "1");
         static BooleanSwitch ssIntfData = new BooleanSwitch(typeof(stavSmlouvyICPICPPB2BWebMethodWrapper).Name.ToLowerInvariant() + "Data", $"Protokoluje data rozhranni {typeof(stavSmlouvyICPICPPB2BWebMethodWrapper)}", "1");
     }
+
+    /// <summary>
+    /// Wrapper to provide call of B2B web service to obtain information about the B2B account.
+    /// </summary>
+    internal class ZiskejInfoOUctuB2BWebMethodWrapper : WebMethodWrapper<ECommunicationServer.Services.ZiskejInfoOUctuWebReference.ZiskejInfoOUctuB2B, ECommunicationServer.Services.ZiskejInfoOUctuWebReference.ZiskejInfoOUctuB2BPozadavekTyp, ECommunicationServer.Services.ZiskejInfoOUctuWebReference.ZiskejInfoOUctuB2BOdpovedTyp> {
+        public ZiskejInfoOUctuB2BWebMethodWrapper() : base("ZiskejInfoOUctuB2B") { }
+
+        protected override ECommunicationServer.Services.ZiskejInfoOUctuWebReference.ZiskejInfoOUctuB2BOdpovedTyp ProcessRequestInternal(ECommunicationServer.Services.ZiskejInfoOUctuWebReference.ZiskejInfoOUctuB2B service, ECommunicationServer.Services.ZiskejInfoOUctuWebReference.ZiskejInfoOUctuB2BPozadavekTyp request) {
+            Trace.WriteLineIf(ssIntf.Enabled, $"[{ssIntf.DisplayName}]|+ProcessRequestInternal|{DateTime.Now.ToString("o")}|{service.Url}|{request}");
+            foreach (var cert in service.ClientCertificates) {
+                Trace.WriteLineIf(ssIntfData.Enabled, $"[{ssIntf.DisplayName}]|service.clientCert|{DateTime.Now.ToString("o")}|{cert.GetSerialNumberString()}|{cert.GetCertHashString()}|{cert.Subject}");
+            }
+            try {
+                var response = service.process(request);
+                Trace.WriteLineIf(ssIntfData.Enabled, $"[{ssIntf.DisplayName}]|response|{DateTime.Now.ToString("o")}|{response.nazevUctu}|{response.typSubjektu}|{response.identifikatorSubjektu}|{response.stav}|{response.protokol}|{response.certifikat?.Length ?? 0}");
+                Trace.WriteLineIf(ssIntf.Enabled, $"[{ssIntf.DisplayName}]|-ProcessRequestInternal|{DateTime.Now.ToString("o")}|{response}");
+                return response;
+            } catch (Exception ex) {
+                Trace.WriteLineIf(ssIntf.Enabled, $"[{ssIntf.DisplayName}]|Ex|{DateTime.Now.ToString("o")}|{ex}");
+                throw;
+            }
+        }
+
+        static BooleanSwitch ssIntf = new BooleanSwitch(typeof(ZiskejInfoOUctuB2BWebMethodWrapper).Name.ToLowerInvariant(), $"Protokoluje rozhranni {typeof(ZiskejInfoOUctuB2BWebMethodWrapper)}", "1");
+        static BooleanSwitch ssIntfData = new BooleanSwitch(typeof(ZiskejInfoOUctuB2BWebMethodWrapper).Name.ToLowerInvariant() + "Data", $"Protokoluje data rozhranni {typeof(ZiskejInfoOUctuB2BWebMethodWrapper)}", "1");
+    }
 }

@@ -2,7 +2,7 @@ using System;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using VALVIVEX.Tools.Exceptions;
-using valvivex.lib.Certificates;
+using CGM.Tools.Certificates;
 using ECommunicationServer.Certificates;
 using ECommunicationServer.Configuration;
 using ECommunicationServer.Services.WebReferences;

@@ -6,7 +6,7 @@ namespace ECommunicationServer.Portal.Hosts
 {
   [ServiceBehavior(Namespace = "http://cz.valvivex.example/eKontrol/ValvivexServerHost/service",
    InstanceContextMode = InstanceContextMode.PerCall)]
-  public class ValvivexServerHost : IValvivexServerHost
+  public class ValvivexServerHost : IValvivexServerHost, ICgmServerHost, IWcfBfHost
   {
     [OperationBehavior(Impersonation = ImpersonationOption.Allowed)]
     Byte[] IValvivexServerHost.Execute(Byte[] request)
@@ -20,6 +20,16 @@ namespace ECommunicationServer.Portal.Hosts
       }
       var result = ServerContext.Execute(c.ExecutableObject, c.Context, identity);
       return PortalHelper.BinarySerializeObject(result);
+    }
+
+    Byte[] ICgmServerHost.Execute(Byte[] request)
+    {
+      return ((IValvivexServerHost)this).Execute(request);
+    }
+
+    Byte[] IWcfBfHost.Execute(Byte[] request)
+    {
+      return ((IValvivexServerHost)this).Execute(request);
     }
   }
 }

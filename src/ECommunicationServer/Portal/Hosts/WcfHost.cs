@@ -92,7 +92,7 @@ namespace ECommunicationServer.Portal.Hosts
       // Reading settings needs only the User role, but replacing them needs Administrator, and the
       // check comes after the null test so a bad argument fails before authorization.
       ServerContext.CheckAuthorization(GetAuthorizedUser(), Role.Administrator);
-      ServerContext.SetServerSettings(settings.InnerSettings, reload: true);
+      ServerContext.SetServerSettings(settings.InnerSettings, persist: true);
     }
 
     [OperationBehavior(Impersonation = ImpersonationOption.Allowed)]

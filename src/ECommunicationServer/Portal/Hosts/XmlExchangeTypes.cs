@@ -453,4 +453,116 @@ namespace ECommunicationServer.Portal.Hosts
       }
     }
   }
+
+  [XmlSchemaProvider("GetXmlSchema")]
+  public class stavSmlouvyICPICPPB2BOutputWrapper : IXmlSerializable
+  {
+    [Obsolete("Do not use. Just for XML serialization purposes.", true)]
+    public stavSmlouvyICPICPPB2BOutputWrapper()
+    { }
+    public stavSmlouvyICPICPPB2BOutputWrapper(stavSmlouvyICPICPPB2BOdpoved inner)
+    {
+      if (inner == null)
+      {
+        throw new ArgumentNullException("inner");
+      }
+      Inner = inner;
+    }
+
+    [MessageBodyMember(Order = 10)]
+    public stavSmlouvyICPICPPB2BOdpoved Inner { get; set; }
+
+    internal static XmlQualifiedName GetXmlSchema(XmlSchemaSet schemaSet)
+    {
+      schemaSet.Add(WcfHost.XmlSchema);
+      return new XmlQualifiedName("stavSmlouvyICPICPPB2BOutputWrapper", WcfHost.NAMESPACE);
+    }
+
+    public System.Xml.Schema.XmlSchema GetSchema()
+    {
+      return WcfHost.XmlSchema;
+    }
+    public void ReadXml(XmlReader reader)
+    {
+      // This wrapper is only ever sent out as a response, never read from a message.
+      throw new NotSupportedException();
+    }
+    public void WriteXml(XmlWriter writer)
+    {
+      if (writer == null)
+      {
+        throw new ArgumentNullException("writer");
+      }
+      if (Inner != null)
+      {
+        string content = new XmlPersistor<stavSmlouvyICPICPPB2BOdpoved>(Inner) { OmitXmlDeclaration = true }.ToXml();
+        // Removes namespace declarations that contain the web-service namespace, so the elements
+        // fall into the default namespace set by the wrapper below.
+        content = Regex.Replace(content, @"\sxmlns(:[^=]+)?\s*=\s*""[^""]*gemsystem[^""]*""", string.Empty);
+        // The content is wrapped in a temporary root with the host namespace so the elements that
+        // lost their prefix land in it; FirstChild.FirstChild then writes only the inner response
+        // and never the wrapper.
+        content = "<R xmlns=\"" + WcfHost.NAMESPACE + "\">" + content + "</R>";
+        XmlDocument doc = new XmlDocument();
+        doc.LoadXml(content);
+        doc.FirstChild.FirstChild.WriteTo(writer);
+      }
+    }
+  }
+
+  [XmlSchemaProvider("GetXmlSchema")]
+  public class kapitacniRegistraceOutputWrapper : IXmlSerializable
+  {
+    [Obsolete("Do not use. Just for XML serialization purposes.", true)]
+    public kapitacniRegistraceOutputWrapper()
+    { }
+    public kapitacniRegistraceOutputWrapper(kapitacniRegistraceResponse inner)
+    {
+      if (inner == null)
+      {
+        throw new ArgumentNullException("inner");
+      }
+      Inner = inner;
+    }
+
+    [MessageBodyMember(Order = 10)]
+    public kapitacniRegistraceResponse Inner { get; set; }
+
+    internal static XmlQualifiedName GetXmlSchema(XmlSchemaSet schemaSet)
+    {
+      schemaSet.Add(WcfHost.XmlSchema);
+      return new XmlQualifiedName("kapitacniRegistraceOutputWrapper", WcfHost.NAMESPACE);
+    }
+
+    public System.Xml.Schema.XmlSchema GetSchema()
+    {
+      return WcfHost.XmlSchema;
+    }
+    public void ReadXml(XmlReader reader)
+    {
+      // This wrapper is only ever sent out as a response, never read from a message.
+      throw new NotSupportedException();
+    }
+    public void WriteXml(XmlWriter writer)
+    {
+      if (writer == null)
+      {
+        throw new ArgumentNullException("writer");
+      }
+      if (Inner != null)
+      {
+        string content = new XmlPersistor<kapitacniRegistraceResponse>(Inner) { OmitXmlDeclaration = true }.ToXml();
+        // Removes namespace declarations that contain the web-service namespace, so the elements
+        // fall into the default namespace set by the wrapper below.
+        content = Regex.Replace(content, @"\sxmlns(:[^=]+)?\s*=\s*""[^""]*gemsystem[^""]*""", string.Empty);
+        // The content is wrapped in a temporary root with the host namespace so the elements that
+        // lost their prefix land in it; FirstChild.FirstChild then writes only the inner response
+        // and never the wrapper.
+        content = "<R xmlns=\"" + WcfHost.NAMESPACE + "\">" + content + "</R>";
+        XmlDocument doc = new XmlDocument();
+        doc.LoadXml(content);
+        doc.FirstChild.FirstChild.WriteTo(writer);
+      }
+    }
+  }
 }

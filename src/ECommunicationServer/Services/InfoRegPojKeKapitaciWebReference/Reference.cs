@@ -377,4 +377,51 @@ namespace ECommunicationServer.Services.InfoRegPojKeKapitaciWebReference {
             }
         }
     }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.18047")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://xmlns.gemsystem.cz/CommonB2B")]
+    public enum StavVyrizeniPozadavkuTyp {
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlEnumAttribute("0")]
+        Item0 = 0,
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlEnumAttribute("1")]
+        Item1 = 1,
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlEnumAttribute("2")]
+        Item2 = 2,
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlEnumAttribute("9")]
+        Item9 = 9,
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlEnumAttribute("-1")]
+        ItemM1 = -1,
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlEnumAttribute("-2")]
+        ItemM2 = -2,
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlEnumAttribute("-3")]
+        ItemM3 = -3,
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlEnumAttribute("-9")]
+        ItemM9 = -9,
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlEnumAttribute("-10")]
+        ItemM10 = -10,
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.17929")]
+    public delegate void processCompletedEventHandler(object sender, processCompletedEventArgs e);
 }

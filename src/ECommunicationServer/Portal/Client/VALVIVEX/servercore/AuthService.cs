@@ -177,6 +177,68 @@ namespace ECommunicationServer.Portal.Client.VALVIVEX.servercore {
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.Runtime.Serialization.DataContractAttribute(Name="AuthResult", Namespace="http://cz.valvivex.com/")]
+    [System.SerializableAttribute()]
+    public class AuthResult : object, System.Runtime.Serialization.IExtensibleDataObject, System.ComponentModel.INotifyPropertyChanged {
+        
+        [System.NonSerializedAttribute()]
+        private System.Runtime.Serialization.ExtensionDataObject extensionDataField;
+        
+        [System.Runtime.Serialization.OptionalFieldAttribute()]
+        private bool IsSucessfulField;
+        
+        [System.Runtime.Serialization.OptionalFieldAttribute()]
+        private string TraceField;
+        
+        [global::System.ComponentModel.BrowsableAttribute(false)]
+        public System.Runtime.Serialization.ExtensionDataObject ExtensionData {
+            get {
+                return this.extensionDataField;
+            }
+            set {
+                this.extensionDataField = value;
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public bool IsSucessful {
+            get {
+                return this.IsSucessfulField;
+            }
+            set {
+                if ((this.IsSucessfulField.Equals(value) != true)) {
+                    this.IsSucessfulField = value;
+                    this.RaisePropertyChanged("IsSucessful");
+                }
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string Trace {
+            get {
+                return this.TraceField;
+            }
+            set {
+                if ((object.ReferenceEquals(this.TraceField, value) != true)) {
+                    this.TraceField = value;
+                    this.RaisePropertyChanged("Trace");
+                }
+            }
+        }
+        
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        
+        protected void RaisePropertyChanged(string propertyName) {
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
+            if ((propertyChanged != null)) {
+                propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.Runtime.Serialization.DataContractAttribute(Name="LookupAllResult", Namespace="http://cz.valvivex.com/")]
     [System.SerializableAttribute()]
     public class LookupAllResult : object, System.Runtime.Serialization.IExtensibleDataObject, System.ComponentModel.INotifyPropertyChanged {
