@@ -120,7 +120,8 @@ namespace ECommunicationServer.RequestProcessing {
                     response = Singleton<RegistracePojistencePZSB2BWebMethodWrapper>.Instance.ProcessRequest(request, settingsOverride);
                 }
 
-                if (response.stavVyrizeniPozadavku >= 0)
+                // Without a date there is no key date to store the answer under.
+                if (response.stavVyrizeniPozadavku >= 0 && request.kDatuSpecified)
                     ResponseCache.Save(response, request.cisloPojistence, request.seznamOdbornosti, request.kDatu, ctx.Employee, ctx.User, ctx.ComputerName, gwUser);
             }
 
