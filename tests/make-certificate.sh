@@ -16,4 +16,8 @@ openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=eKontrol Test Cl
 openssl pkcs12 -export -inkey "$dir/key.pem" -in "$dir/cert.pem" -passout pass:ekontrol \
   -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -out "$dir/client.pfx"
 certmgr -add -c -p ekontrol My "$dir/client.pfx" >/dev/null
+# A second certificate, without its private key, for the store filters.
+openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=eKontrol Test Without Key" \
+  -keyout "$dir/key2.pem" -outform der -out "$dir/nokey.cer" 2>/dev/null
+certmgr -add -c My "$dir/nokey.cer" >/dev/null
 rm -rf "$dir"

@@ -488,7 +488,7 @@ namespace ECommunicationServer
             if (request.kDatu == default(DateTime) || request.kDatu == DateTime.FromOADate(0))
                 throw new ArgumentNullException("request.kDatu");
 
-            if (request.kDatu < SqlDateTime.MinValue || request.kDatu > SqlDateTime.MaxValue)
+            if (request.kDatu < SqlDateTime.MinValue.Value || request.kDatu > SqlDateTime.MaxValue.Value)
                 throw new ArgumentOutOfRangeException("request.kDatu", string.Format("Value request.kDatu '{0}' is out of range.", request.kDatu));
 
             ServicesSet1.StavPojisteniWebReference.stavPojisteniB2BOdpoved response = null;
@@ -516,7 +516,7 @@ namespace ECommunicationServer
             if (request.kDatu == default(DateTime) || request.kDatu == DateTime.FromOADate(0))
                 throw new ArgumentNullException("request.kDatu");
 
-            if (request.kDatu < SqlDateTime.MinValue || request.kDatu > SqlDateTime.MaxValue)
+            if (request.kDatu < SqlDateTime.MinValue.Value || request.kDatu > SqlDateTime.MaxValue.Value)
                 throw new ArgumentOutOfRangeException("request.kDatu", string.Format("Value request.kDatu '{0}' is out of range.", request.kDatu));
 
             ServicesSet1.StavSmlouvyWebReference.stavSmlouvyICPICPPB2BOdpoved response = null;
@@ -544,7 +544,7 @@ namespace ECommunicationServer
             if (request.kDatu == default(DateTime) || request.kDatu == DateTime.FromOADate(0))
                 throw new ArgumentNullException("request.kDatu");
 
-            if (request.kDatu < SqlDateTime.MinValue || request.kDatu > SqlDateTime.MaxValue)
+            if (request.kDatu < SqlDateTime.MinValue.Value || request.kDatu > SqlDateTime.MaxValue.Value)
                 throw new ArgumentOutOfRangeException("request.kDatu", string.Format("Value request.kDatu '{0}' is out of range.", request.kDatu));
 
             ServicesSet1.InfoRegPojKeKapitaciWebReference.kapitacniRegistraceResponse response = null;
@@ -599,7 +599,7 @@ namespace ECommunicationServer
 
             if (request.kDatuSpecified)
             {
-                if (request.kDatu < SqlDateTime.MinValue || request.kDatu > SqlDateTime.MaxValue)
+                if (request.kDatu < SqlDateTime.MinValue.Value || request.kDatu > SqlDateTime.MaxValue.Value)
                     throw new ArgumentOutOfRangeException("request.kDatu", string.Format("Value request.kDatu '{0}' is out of range.", request.kDatu));
             }
 

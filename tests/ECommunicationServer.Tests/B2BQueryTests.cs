@@ -16,11 +16,6 @@ namespace ECommunicationServer.Tests
 {
     public class B2BQueryTests
     {
-        public B2BQueryTests()
-        {
-            Assert.NotNull(TestEnvironment.StandIn);
-        }
-
         [Fact]
         public void StavPojisteni()
         {

@@ -46,8 +46,10 @@ namespace ECommunicationServer.Tests
         }
 
         /// <summary>A client running the server in-process over a fresh sample persistor.</summary>
-        public static ClientContext NewContext(ServerSettings settings = null)
+        public static ClientContext NewContext(ServerSettings settings = null, bool startStandIn = true)
         {
+            if (startStandIn)
+                GC.KeepAlive(StandIn);
             var persistor = new SamplePersistor();
             persistor.Initialize(null);
             ClientContext.LocalPersistor = persistor;

@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Security.Principal;
+using CGM.Tools.Certificates;
+using ECommunicationServer.Auth;
+using ECommunicationServer.Configuration;
+using ECommunicationServer.Persistence;
+using ECommunicationServer.Services;
+using ECommunicationServer.Services.StavPojisteniWebReference;
+using VALVIVEX.Tools.Exceptions;
+using Xunit;
+
+namespace ECommunicationServer.Tests
+{
+    public class ServerCallTests
+    {
+        static stavPojisteniB2B Request(int day)
+        {
+            return new stavPojisteniB2B { cisloPojistence = "7001010001", kDatu = new DateTime(2020, 3, day) };
+        }
+
+        [Fact]
+        public void ErrorsTheCodeChecks()
+        {
+            var context = TestEnvironment.NewContext();
+            Assert.Throws<ArgumentNullException>(() => context.Process_stavPojisteniB2B(new stavPojisteniB2B { cisloPojistence = "", kDatu = DateTime.Today }, null, false));
+            Assert.Throws<ArgumentOutOfRangeException>(() => context.Process_stavPojisteniB2B(new stavPojisteniB2B { cisloPojistence = "7001010001", kDatu = new DateTime(1700, 1, 1) }, null, false));
+
+            Assert.Throws<MissingAuthCertificateException>(() => TestEnvironment.NewContext(new ServerSettings()).Process_stavPojisteniB2B(Request(1), null, false));
+
+            var unknown = TestEnvironment.Settings(new CertificateInfo("CN=Nobody", "0102"));
+            var notFound = Assert.Throws<UserException>(() => TestEnvironment.NewContext(unknown).Process_stavPojisteniB2B(Request(2), null, false));
+            Assert.Contains("'0102'", notFound.Message);
+
+            TestEnvironment.StandIn.Dispose();
+            try
+            {
+                var failure = Assert.Throws<UserWebException>(() => TestEnvironment.NewContext().Process_stavPojisteniB2B(Request(3), null, false));
+                Assert.StartsWith(Properties.Resources.B2B_COMMUNICATION_FAILURE, failure.Message);
+            }
+            finally
+            {
+                TestEnvironment.StartStandIn();
+            }
+        }
+
+        [Fact]
+        public void AdministratorCallsNeedTheRole()
+        {
+            string config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "non-administrator.config");
+            File.WriteAllText(config, File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile)
+                .Replace("<mode category=\"3\" />", "<mode category=\"3\" /><authorization users=\"*\" administrators=\"nobody\" />"));
+            var domain = AppDomain.CreateDomain("non-administrator", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
+            try
+            {
+                domain.DoCallBack(CallAsNonAdministrator);
+                Assert.Equal("UserUnauthorizedAccessException,UserUnauthorizedAccessException,UserUnauthorizedAccessException,UserUnauthorizedAccessException|True|False", domain.GetData("result"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        static void CallAsNonAdministrator()
+        {
+            var context = TestEnvironment.NewContext(startStandIn: false);
+            var results = new List<string>();
+            foreach (Action call in new Action[]
+            {
+                () => context.Process_stavPojisteniB2B(Request(4), null, true),
+                () => context.Process_stavPojisteniB2B(Request(4), TestEnvironment.Settings(), false),
+                () => context.Process_ZiskejInfoOUctuB2B(null),
+                () => context.SaveServerSettings(new ServerSettings()),
+            })
+            {
+                try { call(); results.Add("none"); }
+                catch (Exception e) { results.Add(e.GetType().Name); }
+            }
+            AppDomain.CurrentDomain.SetData("result", string.Join(",", results) + "|" + context.HasAuthorization(Role.User) + "|" + context.HasAuthorization(Role.Administrator));
+        }
+
+        [Fact]
+        public void ServerInformationAndSettings()
+        {
+            var context = TestEnvironment.NewContext();
+            Assert.Equal("Test OK", context.Test());
+            Assert.True(context.HasAuthorization(Role.Administrator));
+            Assert.Equal(WindowsIdentity.GetCurrent().Name, context.GetServerProcessWindowsIdentityName());
+            Assert.Null(context.GetServerServiceName());
+            Assert.False(context.GetServerUsesTestUrls());
+            ClientContext.LocalServerUsesTestUrls = true;
+            Assert.True(context.GetServerUsesTestUrls());
+            ClientContext.LocalServerUsesTestUrls = false;
+
+            var settings = TestEnvironment.Settings();
+            settings.CacheExpiration = 7;
+            context.SaveServerSettings(settings);
+            Assert.Contains("expiration=\"7\"", ClientContext.LocalPersistor.LoadServerSettingsXml());
+            Assert.Equal(settings, ServerSettings.FromXml(ClientContext.LocalPersistor.LoadServerSettingsXml()));
+            Assert.Equal(settings, context.LoadServerSettings());
+        }
+
+        [Fact]
+        public void CertificatesAndCacheHistory()
+        {
+            var context = TestEnvironment.NewContext();
+            var made = TestEnvironment.Certificate;
+
+            var all = context.LoadServerCertificates(true, true, false);
+            Assert.Contains(all, D => D.Thumbprint == made.Thumbprint);
+            Assert.Contains(all, D => D.SubjectCN == "eKontrol Test Without Key");
+            var usable = context.LoadServerCertificates(false, false, true);
+            Assert.Contains(usable, D => D.Thumbprint == made.Thumbprint && D.UsableForClientAuthentication);
+            Assert.DoesNotContain(usable, D => !D.HasPrivateKey);
+
+            var descriptor = context.LoadServerCertificate(made.Issuer, made.SerialNumber);
+            Assert.Equal("eKontrol Test Client", descriptor.SubjectCN);
+            Assert.True(descriptor.HasPrivateKey);
+            Assert.Null(context.LoadServerCertificate("CN=Nobody", "0102"));
+
+            context.Process_stavPojisteniB2B(Request(5), null, false);
+            var history = context.LoadCacheHistory(new CacheFilter { Type = RecordType.stavPojisteniB2B, ValidityDate = new DateTime(2020, 3, 5) });
+            var record = Assert.Single(history);
+            Assert.Equal("7001010001", record.Key);
+            Assert.Equal("MUDr. Test", record.Employee);
+            Assert.Equal(Environment.MachineName, record.Computer);
+        }
+    }
+}
