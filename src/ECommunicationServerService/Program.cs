@@ -71,7 +71,13 @@ namespace ECommunicationServerService
         private void OpenWcf(Type serviceType, Type contract, BasicHttpBinding binding, string url)
         {
             var host = new ServiceHost(serviceType);
-            host.AddServiceEndpoint(contract, binding, url);
+            var endpoint = host.AddServiceEndpoint(contract, binding, url);
+            // Mono does not take contract behaviors from the contract's attributes.
+            foreach (IContractBehavior behavior in contract.GetCustomAttributes(typeof(IContractBehavior), true))
+            {
+                if (!endpoint.Contract.Behaviors.Contains(behavior.GetType()))
+                    endpoint.Contract.Behaviors.Add(behavior);
+            }
             var debug = host.Description.Behaviors.Find<ServiceDebugBehavior>();
             if (debug == null)
                 host.Description.Behaviors.Add(debug = new ServiceDebugBehavior());

@@ -51,7 +51,7 @@ namespace ECommunicationServer.Tests
         {
             string config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "non-administrator.config");
             File.WriteAllText(config, File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile)
-                .Replace("<mode category=\"3\" />", "<mode category=\"3\" /><authorization users=\"*\" administrators=\"nobody\" />"));
+                .Replace("administrators=\"*\"", "administrators=\"nobody\""));
             var domain = AppDomain.CreateDomain("non-administrator", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
             try
             {

@@ -84,8 +84,6 @@ namespace ECommunicationServer.Portal.Client
           return new UserAuthenticationException(detail.Message);
         if (PortalHelper.ContainsException<SerializationException>(detail))
           return new InvalidServerLibraryVersionException(message);
-        if (detail.Type == typeof(UserException).FullName || detail.Type.EndsWith("Exception") && detail.Type.StartsWith("ECommunicationServer."))
-          return new UserException(message, e);
         return new UserException(Resources.INTERNAL_GATEWAY_SERVER_ERROR + Environment.NewLine + message, e);
       }
       if (e is EndpointNotFoundException || e is ServerTooBusyException)

@@ -1,4 +1,8 @@
 using System.ServiceModel;
+using ECommunicationServer.Certificates;
+using ECommunicationServer.Persistence;
+using ECommunicationServer.Services.ZiskejInfoOUctuWebReference;
+using ECommunicationServer.Tasks;
 
 namespace ECommunicationServer.Portal.Hosts
 {
@@ -9,6 +13,46 @@ namespace ECommunicationServer.Portal.Hosts
   [RequiredParametersBehavior]
   public interface IWcfHost
   {
+    [OperationContract]
+    string Test(CallContextWrapper context);
+
+    [OperationContract]
+    bool HasAuthorization(CallContextWrapper context, RoleWrapper role);
+
+    [OperationContract]
+    string GetServerProcessWindowsIdentityName(CallContextWrapper context);
+
+    [OperationContract]
+    string GetServerServiceName(CallContextWrapper context);
+
+    [OperationContract]
+    bool GetServerUsesTestUrls(CallContextWrapper context);
+
+    [OperationContract]
+    CertificateDescriptor[] LoadServerCertificates(CallContextWrapper context, bool includeExpired, bool includeWithoutPrivKey, bool onlyForClientAuthentication);
+
+    [OperationContract]
+    CertificateDescriptor LoadServerCertificate(CallContextWrapper context, string issuer, string serialNumber);
+
+    [OperationContract]
+    CacheInfoRecord[] LoadCacheHistory(CallContextWrapper context, CacheFilter filter);
+
+    [OperationContract]
+    CacheRecord[] LoadCacheRecords(CallContextWrapper context, CacheFilter filter);
+
+    [OperationContract]
+    ZiskejInfoOUctuB2BOdpovedTyp Process_ZiskejInfoOUctuB2B(CallContextWrapper context, [Optional] ServerSettingsWrapper settingsOverride);
+
+    /// <summary>
+    /// The tasks travel as their concrete types, so each of them is a known type of the call.
+    /// </summary>
+    [OperationContract]
+    [ServiceKnownType(typeof(stavPojisteniB2BTask))]
+    [ServiceKnownType(typeof(stavSmlouvyICPICPPB2BTask))]
+    [ServiceKnownType(typeof(InfoRegPojKeKapitaciB2BTask))]
+    [ServiceKnownType(typeof(RegistracePojistencePZSB2BTask))]
+    B2BTask[] ExecuteTasks(CallContextWrapper context, B2BTask[] tasks);
+
     [OperationContract]
     ServerSettingsWrapper LoadServerSettings(CallContextWrapper context);
 

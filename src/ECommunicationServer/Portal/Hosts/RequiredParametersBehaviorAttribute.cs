@@ -11,7 +11,7 @@ namespace ECommunicationServer.Portal.Hosts
   /// the operation runs.
   /// </summary>
   [AttributeUsage(AttributeTargets.Interface | AttributeTargets.Class)]
-  public class RequiredParametersBehaviorAttribute : Attribute, IContractBehavior
+  public class RequiredParametersBehaviorAttribute : Attribute, IContractBehavior, IOperationBehavior
   {
     public void AddBindingParameters(ContractDescription contractDescription, ServiceEndpoint endpoint, BindingParameterCollection bindingParameters)
     {
@@ -21,17 +21,18 @@ namespace ECommunicationServer.Portal.Hosts
     {
     }
 
+    /// <summary>
+    /// The operations get their invokers from their own behaviors, so the check is added as the last
+    /// of them.
+    /// </summary>
     public void ApplyDispatchBehavior(ContractDescription contractDescription, ServiceEndpoint endpoint, DispatchRuntime dispatchRuntime)
     {
       foreach (OperationDescription operation in contractDescription.Operations)
       {
-        if (operation.SyncMethod == null)
-          continue;
-
-        var required = operation.SyncMethod.GetParameters()
-          .Where(P => !P.IsOut && !P.IsDefined(typeof(OptionalAttribute), false))
-          .ToArray();
-        dispatchRuntime.Operations[operation.Name].ParameterInspectors.Add(new RequiredParametersInspector(required.Select(P => P.Position).ToArray(), required.Select(P => P.Name).ToArray()));
+        if (dispatchRuntime.Operations[operation.Name].Invoker != null)
+          ApplyDispatchBehavior(operation, dispatchRuntime.Operations[operation.Name]);
+        else if (!operation.Behaviors.Contains(GetType()))
+          operation.Behaviors.Add(this);
       }
     }
 
@@ -39,29 +40,64 @@ namespace ECommunicationServer.Portal.Hosts
     {
     }
 
-    class RequiredParametersInspector : IParameterInspector
+    public void AddBindingParameters(OperationDescription operationDescription, BindingParameterCollection bindingParameters)
     {
+    }
+
+    public void ApplyClientBehavior(OperationDescription operationDescription, ClientOperation clientOperation)
+    {
+    }
+
+    public void ApplyDispatchBehavior(OperationDescription operationDescription, DispatchOperation dispatchOperation)
+    {
+      var required = operationDescription.SyncMethod.GetParameters()
+        .Where(P => !P.IsOut && !P.IsDefined(typeof(OptionalAttribute), false))
+        .ToArray();
+      dispatchOperation.Invoker = new RequiredParametersInvoker(dispatchOperation.Invoker, required.Select(P => P.Position).ToArray(), required.Select(P => P.Name).ToArray());
+    }
+
+    public void Validate(OperationDescription operationDescription)
+    {
+    }
+
+    class RequiredParametersInvoker : IOperationInvoker
+    {
+      readonly IOperationInvoker _inner;
       readonly int[] _positions;
       readonly string[] _names;
 
-      public RequiredParametersInspector(int[] positions, string[] names)
+      public RequiredParametersInvoker(IOperationInvoker inner, int[] positions, string[] names)
       {
+        _inner = inner;
         _positions = positions;
         _names = names;
       }
 
-      public object BeforeCall(string operationName, object[] inputs)
+      public bool IsSynchronous { get { return _inner.IsSynchronous; } }
+
+      public object[] AllocateInputs()
+      {
+        return _inner.AllocateInputs();
+      }
+
+      public object Invoke(object instance, object[] inputs, out object[] outputs)
       {
         for (int i = 0; i < _positions.Length; i++)
         {
-          if (_positions[i] < inputs.Length && inputs[_positions[i]] == null)
+          if (inputs[_positions[i]] == null)
             throw new ArgumentNullException(_names[i]);
         }
-        return null;
+        return _inner.Invoke(instance, inputs, out outputs);
       }
 
-      public void AfterCall(string operationName, object[] outputs, object returnValue, object correlationState)
+      public IAsyncResult InvokeBegin(object instance, object[] inputs, AsyncCallback callback, object state)
       {
+        return _inner.InvokeBegin(instance, inputs, callback, state);
+      }
+
+      public object InvokeEnd(object instance, out object[] outputs, IAsyncResult result)
+      {
+        return _inner.InvokeEnd(instance, out outputs, result);
       }
     }
   }
