@@ -113,18 +113,8 @@ namespace ECommunicationServer.Tests
         [Fact]
         public void AdministratorCallOfPlainUserIsRefusedThroughEachProxy()
         {
-            string config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "remote-non-administrator.config");
-            File.WriteAllText(config, File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile).Replace("administrators=\"*\"", "administrators=\"nobody\""));
-            var domain = AppDomain.CreateDomain("remote-non-administrator", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
-            try
-            {
-                domain.DoCallBack(SaveSettingsThroughEachProxy);
-                Assert.Equal("UserUnauthorizedAccessException,UserUnauthorizedAccessException,UserUnauthorizedAccessException", domain.GetData("result"));
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
+            Assert.Equal("UserUnauthorizedAccessException,UserUnauthorizedAccessException,UserUnauthorizedAccessException",
+                TestEnvironment.RunAsNonAdministrator(SaveSettingsThroughEachProxy));
         }
 
         static void SaveSettingsThroughEachProxy()

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Security.Principal;
 using CGM.Tools.Certificates;
@@ -49,19 +48,8 @@ namespace ECommunicationServer.Tests
         [Fact]
         public void AdministratorCallsNeedTheRole()
         {
-            string config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "non-administrator.config");
-            File.WriteAllText(config, File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile)
-                .Replace("administrators=\"*\"", "administrators=\"nobody\""));
-            var domain = AppDomain.CreateDomain("non-administrator", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
-            try
-            {
-                domain.DoCallBack(CallAsNonAdministrator);
-                Assert.Equal("UserUnauthorizedAccessException,UserUnauthorizedAccessException,UserUnauthorizedAccessException,UserUnauthorizedAccessException|True|False", domain.GetData("result"));
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
+            Assert.Equal("UserUnauthorizedAccessException,UserUnauthorizedAccessException,UserUnauthorizedAccessException,UserUnauthorizedAccessException|True|False",
+                TestEnvironment.RunAsNonAdministrator(CallAsNonAdministrator));
         }
 
         static void CallAsNonAdministrator()

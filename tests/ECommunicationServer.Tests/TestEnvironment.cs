@@ -45,6 +45,26 @@ namespace ECommunicationServer.Tests
             return new ServerSettings { AuthenticationCertificateInfo = certificate ?? new CertificateInfo(cert.Issuer, cert.SerialNumber) };
         }
 
+        /// <summary>
+        /// Runs the callback in a new application domain whose configuration grants the
+        /// Administrator role to nobody; returns what the callback left in the domain's "result".
+        /// </summary>
+        public static object RunAsNonAdministrator(CrossAppDomainDelegate callback)
+        {
+            string config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "non-administrator.config");
+            File.WriteAllText(config, File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile).Replace("administrators=\"*\"", "administrators=\"nobody\""));
+            var domain = AppDomain.CreateDomain("non-administrator", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
+            try
+            {
+                domain.DoCallBack(callback);
+                return domain.GetData("result");
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
         /// <summary>A client running the server in-process over a fresh sample persistor.</summary>
         public static ClientContext NewContext(ServerSettings settings = null, bool startStandIn = true)
         {
