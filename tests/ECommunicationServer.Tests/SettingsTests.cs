@@ -18,7 +18,7 @@ namespace ECommunicationServer.Tests
                 B2BServicesTimeout = 17,
                 SecurityProtocol = SecurityProtocolType.Tls12,
             };
-            var defaults = new ServerSettings();
+            var defaults = new ServerSettings { CacheExpiration = 1, CacheExpirationUnits = TimeUnits.Hours };
 
             foreach (var settings in new[] { changed, defaults })
             {
@@ -35,7 +35,7 @@ namespace ECommunicationServer.Tests
         {
             var changed = new ClientCommunicationSettings { UseGateway = true, GatewayServer = "tcp://server:1/x.rem", GatewayIsCgmServer = false };
             changed.LocalServerSettings.CacheExpiration = 3;
-            var defaults = new ClientCommunicationSettings();
+            var defaults = new ClientCommunicationSettings { UseGateway = false, GatewayServer = "localhost" };
 
             foreach (var settings in new[] { changed, defaults })
             {
