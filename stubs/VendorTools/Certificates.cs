@@ -94,17 +94,14 @@ namespace CGM.Tools.Certificates
         public override bool Equals(object obj)
         {
             var info = obj as ICertificateInfo;
-            if (info != null)
-                return string.Equals(Issuer, info.Issuer, StringComparison.OrdinalIgnoreCase)
-                    && string.Equals(SerialNumber, info.SerialNumber, StringComparison.OrdinalIgnoreCase);
-
-            var cert = obj as Certificate;
-            return cert != null && string.Equals(Thumbprint, cert.Thumbprint, StringComparison.OrdinalIgnoreCase);
+            return info != null
+                && string.Equals(Issuer, info.Issuer, StringComparison.OrdinalIgnoreCase)
+                && string.Equals(SerialNumber, info.SerialNumber, StringComparison.OrdinalIgnoreCase);
         }
 
         public override int GetHashCode()
         {
-            return (Thumbprint ?? string.Empty).GetHashCode();
+            return Issuer.ToUpperInvariant().GetHashCode() ^ SerialNumber.ToUpperInvariant().GetHashCode();
         }
     }
 

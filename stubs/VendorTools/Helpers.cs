@@ -25,7 +25,7 @@ namespace CGM.Tools.Helpers
 
         public string ToXml()
         {
-            var settings = new XmlWriterSettings { OmitXmlDeclaration = OmitXmlDeclaration, Encoding = new UTF8Encoding(false) };
+            var settings = new XmlWriterSettings { OmitXmlDeclaration = OmitXmlDeclaration };
             var sb = new StringBuilder();
             using (var writer = XmlWriter.Create(sb, settings))
             {

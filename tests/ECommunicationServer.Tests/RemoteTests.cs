@@ -3,7 +3,6 @@ using System.Collections.Specialized;
 using System.IO;
 using System.Net;
 using System.ServiceModel;
-using ECommunicationServer.Auth;
 using ECommunicationServer.Configuration;
 using ECommunicationServer.Portal;
 using ECommunicationServer.Portal.Hosts;

@@ -5,9 +5,7 @@ using System.IO;
 using System.Reflection;
 using System.Xml;
 using System.Xml.Serialization;
-using CGM.Tools.Helpers;
 using System.Net;
-using CGM.Tools.Certificates;
 
 namespace ECommunicationServer.Configuration
 {

@@ -8,7 +8,6 @@ using System.Threading;
 using System.ServiceModel;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using CGM.Tools.Helpers;
 using ECommunicationServer.Auth;
 using ECommunicationServer.Certificates;
 using ECommunicationServer.Configuration;
