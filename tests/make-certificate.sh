@@ -6,7 +6,7 @@ set -euo pipefail
 certs="$HOME/.config/.mono/certs"
 mkdir -p "$certs/My"
 [ -L "$certs/MY" ] || { rm -rf "$certs/MY"; ln -s My "$certs/MY"; }
-if certmgr -list -c My 2>/dev/null | grep -q "CN=eKontrol Test Client"; then
+if certmgr -list -c My 2>/dev/null | grep "CN=eKontrol Test Client" >/dev/null; then
   exit 0
 fi
 dir=$(mktemp -d)
