@@ -142,6 +142,9 @@ namespace B2BServices
 
         static XElement KodNazev(XNamespace ns, string name, XElement item, string kod, string text, string textElement = "nazev")
         {
+            // An optional code list the data leaves out is left out of the answer too.
+            if (item.Attribute(kod) == null)
+                return null;
             return new XElement(ns + name, new XElement(ns + "kod", (string)item.Attribute(kod)), new XElement(ns + textElement, (string)item.Attribute(text)));
         }
 

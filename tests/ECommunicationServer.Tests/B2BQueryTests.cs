@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Net;
 using ECommunicationServer.Services.InfoRegPojKeKapitaciWebReference;
 using ECommunicationServer.Services.OvereniPoskytnutePeceWebReference;
 using ECommunicationServer.Services.RegistracePojistenceWebReference;
@@ -79,9 +80,28 @@ namespace ECommunicationServer.Tests
             Assert.Equal("111", odbornost.zdravotniPojistovna.kod);
             Assert.Equal(new DateTime(2010, 7, 1), odbornost.datumZahajeni);
 
+            var withoutInsurer = context.Process_RegistracePojistencePZSB2B(new registracePojistenceTyp { cisloPojistence = "9201010005" }, null, false);
+            Assert.Null(Assert.Single(withoutInsurer.seznamOdbornosti).zdravotniPojistovna);
+
             var unknown = context.Process_RegistracePojistencePZSB2B(new registracePojistenceTyp { cisloPojistence = "1111111111" }, null, false);
             Assert.Equal(Registrace.StavVyrizeniPozadavkuTyp.Item0, unknown.stavVyrizeniPozadavku);
             Assert.Null(unknown.seznamOdbornosti);
+        }
+
+        [System.Web.Services.WebServiceBinding]
+        class RequestProbe : Services.WebReferences.EkrSoapHttpClientProtocol
+        {
+            public HttpWebRequest Request() { return (HttpWebRequest)GetWebRequest(new Uri(TestEnvironment.StandInPrefix)); }
+        }
+
+        [Fact]
+        public void RequestWithItsOwnSecurityProtocolKeepsCertificateAndTimeout()
+        {
+            var probe = new RequestProbe { SecurityProtocol = SecurityProtocolType.Tls12, Timeout = 17000 };
+            probe.ClientCertificates.Add(TestEnvironment.Certificate);
+            var request = probe.Request();
+            Assert.Single(request.ClientCertificates);
+            Assert.Equal(17000, request.Timeout);
         }
 
         [Fact]

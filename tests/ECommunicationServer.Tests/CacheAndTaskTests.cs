@@ -1,8 +1,13 @@
 using System;
+using System.Linq;
+using System.Reflection;
+using System.ServiceModel;
 using System.Web.Services.Protocols;
 using ECommunicationServer.Cache;
 using ECommunicationServer.Configuration;
 using ECommunicationServer.Persistence;
+using ECommunicationServer.Portal;
+using ECommunicationServer.Portal.Hosts;
 using ECommunicationServer.Services.InfoRegPojKeKapitaciWebReference;
 using ECommunicationServer.Services.RegistracePojistenceWebReference;
 using ECommunicationServer.Services.StavPojisteniWebReference;
@@ -37,6 +42,10 @@ namespace ECommunicationServer.Tests
 
             Assert.Equal("111", context.Process_stavPojisteniB2B(Pojisteni(1), null, false).stavPojisteni.kodPojistovny);
             Assert.Equal(asked, Requests);
+            int generated = AppDomain.CurrentDomain.GetAssemblies().Count(A => A.IsDynamic);
+            for (int i = 0; i < 3; i++)
+                context.Process_stavPojisteniB2B(Pojisteni(1), null, false);
+            Assert.Equal(generated, AppDomain.CurrentDomain.GetAssemblies().Count(A => A.IsDynamic));
 
             context.Process_stavPojisteniB2B(Pojisteni(1), null, true);
             Assert.Equal(asked + 1, Requests);
@@ -117,6 +126,40 @@ namespace ECommunicationServer.Tests
             Assert.All(new[] { tasks[0], tasks[1], tasks[2] }, T => Assert.Null(T.Error));
             Assert.IsType<SoapException>(tasks[3].Error);
             Assert.Null(((RegistracePojistencePZSB2BTask)tasks[3]).Response);
+
+            var context = TestEnvironment.NewContext();
+            context.Process_stavPojisteniB2B(Pojisteni(11), null, false);
+            var many = Enumerable.Range(0, 65).Select(I => new stavPojisteniB2BTask(Pojisteni(11))).ToArray();
+            context.ExecuteTasks(many);
+            Assert.All(many, T => Assert.Equal("111", T.Response.stavPojisteni.kodPojistovny));
+        }
+
+        class ContextProbeTask : B2BTask
+        {
+            public OperationContext Seen;
+            internal override void ExecuteCore(CallContext context, string gwUser) { Seen = OperationContext.Current; }
+        }
+
+        [Fact]
+        public void TasksRunInTheCapturedOperationContextAndGiveTheThreadItsOwnBack()
+        {
+            var factory = new ChannelFactory<IWcfHost>(new BasicHttpBinding(), TestEnvironment.StandInPrefix);
+            OperationContext own = new OperationContext((IContextChannel)factory.CreateChannel()), captured = new OperationContext((IContextChannel)factory.CreateChannel());
+            var tasks = new[] { new ContextProbeTask(), new ContextProbeTask() };
+            var flags = BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+            OperationContext.Current = own;
+            try
+            {
+                typeof(B2BTask).GetMethod("ExecuteMultipleParallelCore", flags).Invoke(null, new object[] { tasks, new CallContext(), "tester", captured });
+                Assert.All(tasks, T => Assert.Same(captured, T.Seen));
+                Assert.Same(own, OperationContext.Current);
+                typeof(B2BTask).GetMethod("ExecuteInternal", flags).Invoke(tasks[0], new object[] { new CallContext(), "tester", captured });
+                Assert.Same(own, OperationContext.Current);
+            }
+            finally
+            {
+                OperationContext.Current = null;
+            }
         }
     }
 }

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Security.Cryptography.X509Certificates;
 using System.Security.Principal;
 using CGM.Tools.Certificates;
 using ECommunicationServer.Auth;
+using ECommunicationServer.Certificates;
 using ECommunicationServer.Configuration;
 using ECommunicationServer.Persistence;
 using ECommunicationServer.Services;
@@ -91,6 +93,9 @@ namespace ECommunicationServer.Tests
             Assert.Equal(settings, context.LoadServerSettings());
         }
 
+        /// <summary>A client authentication certificate whose key usage is digital signature alone.</summary>
+        const string SignatureOnlyCertificate = "MIIBqzCCAVGgAwIBAgIULlfLQb58KkMA0DHnzCNsoprZY+EwCgYIKoZIzj0EAwIwGTEXMBUGA1UEAwwOU2lnbmF0dXJlIE9ubHkwIBcNMjYxMjE0MDcxNzIxWhgPMjEyNjExMjAwNzE3MjFaMBkxFzAVBgNVBAMMDlNpZ25hdHVyZSBPbmx5MFkwEwYHKoZIzj0CAQYIKoZIzj0DAQcDQgAEf/3rnBYDnllJpTzSCsb2/zDM14DZ3CPIaEOvHtmxhT82UR3auU+QcoTxTAO76IPhv9x0bslI5yTm0XYBVxWtEaN1MHMwHQYDVR0OBBYEFByXRBcpfdikv6Dw/Mjj932KyjPNMB8GA1UdIwQYMBaAFByXRBcpfdikv6Dw/Mjj932KyjPNMA8GA1UdEwEB/wQFMAMBAf8wCwYDVR0PBAQDAgeAMBMGA1UdJQQMMAoGCCsGAQUFBwMCMAoGCCqGSM49BAMCA0gAMEUCIQCCZ+XRIi8eUoIhFcQItItb304kpHkIn3D7rZIT9rDFcQIgYxzX/byNX39Xq+naY3v5wpj5BIchpi3DklBtE+3vlqA=";
+
         [Fact]
         public void CertificatesAndCacheHistory()
         {
@@ -103,6 +108,7 @@ namespace ECommunicationServer.Tests
             var usable = context.LoadServerCertificates(false, false, true);
             Assert.Contains(usable, D => D.Thumbprint == made.Thumbprint && D.UsableForClientAuthentication);
             Assert.DoesNotContain(usable, D => !D.HasPrivateKey);
+            Assert.True(new CertificateDescriptor(new X509Certificate2(Convert.FromBase64String(SignatureOnlyCertificate))).UsableForClientAuthentication);
 
             var descriptor = context.LoadServerCertificate(made.Issuer, made.SerialNumber);
             Assert.Equal("eKontrol Test Client", descriptor.SubjectCN);

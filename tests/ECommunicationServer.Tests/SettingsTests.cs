@@ -45,6 +45,10 @@ namespace ECommunicationServer.Tests
             }
             Assert.Equal(3, ClientCommunicationSettings.FromXml(changed.ToXml()).LocalServerSettings.CacheExpiration);
             Assert.True(defaults.IsEmpty);
+
+            var reloaded = new ClientCommunicationSettings { GatewayIsCgmServer = false };
+            reloaded.FillFromXml(defaults.ToXml());
+            Assert.Equal(defaults, reloaded);
         }
     }
 }

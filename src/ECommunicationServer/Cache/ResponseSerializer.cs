@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
@@ -12,6 +13,12 @@ namespace ECommunicationServer.Cache
 	/// </summary>
 	public static class ResponseSerializer
 	{
+		/// <summary>
+		/// One serializer a type: each one built with a root attribute generates an assembly that
+		/// is never unloaded.
+		/// </summary>
+		private static readonly ConcurrentDictionary<Type, XmlSerializer> _serializers = new ConcurrentDictionary<Type, XmlSerializer>();
+
 		public static byte[] SerializeResponse<T>(T response)
 			where T : class, new()
 		{
@@ -48,7 +55,7 @@ namespace ECommunicationServer.Cache
 				throw new ArgumentNullException("writer");
 
 			XmlRootAttribute xmlRootAttr = GetXmlRootAttribute<T>();
-			XmlSerializer serializer = new XmlSerializer(typeof(T), xmlRootAttr);
+			XmlSerializer serializer = _serializers.GetOrAdd(typeof(T), K => new XmlSerializer(K, xmlRootAttr));
 			XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
 			ns.Add("", xmlRootAttr.Namespace);
 			serializer.Serialize(writer, response, ns);
@@ -78,7 +85,7 @@ namespace ECommunicationServer.Cache
 				throw new ArgumentNullException("reader");
 
 			XmlRootAttribute xmlRootAttr = GetXmlRootAttribute<T>();
-			XmlSerializer serializer = new XmlSerializer(typeof(T), xmlRootAttr);
+			XmlSerializer serializer = _serializers.GetOrAdd(typeof(T), K => new XmlSerializer(K, xmlRootAttr));
 			XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
 			ns.Add("", xmlRootAttr.Namespace);
 			return (T)serializer.Deserialize(reader);

@@ -307,8 +307,8 @@ namespace ECommunicationServer.Certificates
 		}
 
 		/// <summary>
-		/// When an extension is absent it does not reject. Key usage must include KeyEncipherment
-		/// or KeyAgreement, and if enhanced key usage is present it must list client
+		/// When an extension is absent it does not reject. Key usage must include DigitalSignature,
+		/// KeyEncipherment or KeyAgreement, and if enhanced key usage is present it must list client
 		/// authentication.
 		/// </summary>
 		private static bool IsUsableForClientAuthentication(X509Certificate2 cert)
@@ -317,6 +317,7 @@ namespace ECommunicationServer.Certificates
 			if (keyUsage != null)
 			{
 				if (
+					(keyUsage.KeyUsages & X509KeyUsageFlags.DigitalSignature) == 0 &&
 					(keyUsage.KeyUsages & X509KeyUsageFlags.KeyEncipherment) == 0 &&
 					(keyUsage.KeyUsages & X509KeyUsageFlags.KeyAgreement) == 0
 					)

@@ -100,9 +100,10 @@ namespace ECommunicationServer.Configuration
             bool isEmptyElement = reader.IsEmptyElement;
             int depth = reader.Depth;
             // Clears earlier values before reading, so attributes left out of the XML fall back to
-            // defaults. GatewayIsCgmServer is not reset and keeps any value set earlier.
+            // defaults.
             UseGateway = DefaultUseGateway;
             GatewayServer = DefaultGatewayServer;
+            GatewayIsCgmServer = Default_GatewayIsCgmServer;
             LocalServerSettings = null;
             reader.ReadStartElement();
             // An empty element has no end tag, so return right after ReadStartElement.

@@ -171,10 +171,9 @@ namespace ECommunicationServer.Services {
                         Trace.WriteLineIf(ssIntfData.Enabled, $"[{ssIntf.DisplayName}]|response.seznamOdbornosti[{s}].ICP|{DateTime.Now.ToString("o")}|{response.seznamOdbornosti[s].ICP}");
                         Trace.WriteLineIf(ssIntfData.Enabled, $"[{ssIntf.DisplayName}]|response.seznamOdbornosti[{s}].nazevICP|{DateTime.Now.ToString("o")}|{response.seznamOdbornosti[s].nazevICP}");
                         Trace.WriteLineIf(ssIntfData.Enabled, $"[{ssIntf.DisplayName}]|response.seznamOdbornosti[{s}].nazevSZZ|{DateTime.Now.ToString("o")}|{response.seznamOdbornosti[s].nazevSZZ}");
-                        // zdravotniPojistovna and odbornost are dereferenced without a null check.
-                        // A missing element throws here, and the exception is logged and rethrown.
-                        Trace.WriteLineIf(ssIntfData.Enabled, $"[{ssIntf.DisplayName}]|response.seznamOdbornosti[{s}].zdravotniPojistovna|{DateTime.Now.ToString("o")}|{response.seznamOdbornosti[s].zdravotniPojistovna.kod}|{response.seznamOdbornosti[s].zdravotniPojistovna.zkratka}");
-                        Trace.WriteLineIf(ssIntfData.Enabled, $"[{ssIntf.DisplayName}]|response.seznamOdbornosti[{s}].odbornost|{DateTime.Now.ToString("o")}|{response.seznamOdbornosti[s].odbornost.kod}|{response.seznamOdbornosti[s].odbornost.nazev}");
+                        // zdravotniPojistovna and odbornost are optional; a missing one is logged empty.
+                        Trace.WriteLineIf(ssIntfData.Enabled, $"[{ssIntf.DisplayName}]|response.seznamOdbornosti[{s}].zdravotniPojistovna|{DateTime.Now.ToString("o")}|{response.seznamOdbornosti[s].zdravotniPojistovna?.kod}|{response.seznamOdbornosti[s].zdravotniPojistovna?.zkratka}");
+                        Trace.WriteLineIf(ssIntfData.Enabled, $"[{ssIntf.DisplayName}]|response.seznamOdbornosti[{s}].odbornost|{DateTime.Now.ToString("o")}|{response.seznamOdbornosti[s].odbornost?.kod}|{response.seznamOdbornosti[s].odbornost?.nazev}");
                         Trace.WriteLineIf(ssIntfData.Enabled, $"[{ssIntf.DisplayName}]|response.seznamOdbornosti[{s}].datumRegistrace|{DateTime.Now.ToString("o")}|{response.seznamOdbornosti[s].datumRegistrace}");
                         Trace.WriteLineIf(ssIntfData.Enabled, $"[{ssIntf.DisplayName}]|response.seznamOdbornosti[{s}].datumZahajeni|{DateTime.Now.ToString("o")}|{response.seznamOdbornosti[s].datumZahajeni}");
                         Trace.WriteLineIf(ssIntfData.Enabled, $"[{ssIntf.DisplayName}]|response.seznamOdbornosti[{s}].datumUkonceni|{DateTime.Now.ToString("o")}|{response.seznamOdbornosti[s].datumUkonceni}");

@@ -150,7 +150,8 @@ namespace ECommunicationServer.Tasks
         private void ExecuteInternal(CallContext context, string gwUser, OperationContext oCtx)
         {
             // Only replaces the context when one was captured; a synchronous Execute passes null
-            // and keeps the current one.
+            // and keeps the current one. The thread's own context is restored at the end.
+            OperationContext previous = OperationContext.Current;
             if (oCtx != null)
                 OperationContext.Current = oCtx;
 
@@ -164,6 +165,11 @@ namespace ECommunicationServer.Tasks
                 // others.
                 _error = e;
             }
+            finally
+            {
+                if (oCtx != null)
+                    OperationContext.Current = previous;
+            }
         }
 
 
@@ -175,13 +181,14 @@ namespace ECommunicationServer.Tasks
             string gwUser, 
             OperationContext oCtx)
         {
-            // WaitHandle.WaitAll throws on an empty array, so an empty batch returns early.
+            // An empty batch has nothing to start or wait for, so it returns early.
             if (tasks.Length < 1)
                 return;
 
             // Each child BeginExecute captures OperationContext.Current, so it has to be set
-            // before the loop below.
-            if (OperationContext.Current == null)
+            // before the loop below; the thread's own context is restored at the end.
+            OperationContext previous = OperationContext.Current;
+            if (oCtx != null)
                 OperationContext.Current = oCtx;
 
             IAsyncResult[] asyncResults = new IAsyncResult[tasks.Length];
@@ -193,12 +200,14 @@ namespace ECommunicationServer.Tasks
                     asyncResults[i] = task.BeginExecute(context, gwUser, null);
                 }
 
-                // WaitAll accepts at most 64 handles, so larger batches throw here; the finally
-                // block still ends the calls already started.
-                WaitHandle.WaitAll(Array.ConvertAll(asyncResults, A => A.AsyncWaitHandle));
+                // Waits for each call in turn: WaitAll accepts at most 64 handles.
+                Array.ForEach(asyncResults, A => A.AsyncWaitHandle.WaitOne());
             }
             finally
             {
+                if (oCtx != null)
+                    OperationContext.Current = previous;
+
                 for (int i = 0; i < tasks.Length; i++)
                 {
                     B2BTask task = tasks[i];

@@ -62,10 +62,11 @@ namespace ECommunicationServer.Services.WebReferences {
                     var orignal = System.Net.ServicePointManager.SecurityProtocol;
                     try
                     {
-                        // Restored in finally so that an exception from Create cannot leave the
-                        // process-wide value changed.
+                        // The request is built again by the base class, which gives it the client
+                        // certificates, timeout and redirect settings. Restored in finally so that an
+                        // exception from it cannot leave the process-wide value changed.
                         System.Net.ServicePointManager.SecurityProtocol = this.SecurityProtocol;
-                        r = System.Net.WebRequest.Create(uri);
+                        r = base.GetWebRequest(uri);
                     }
                     finally
                     {
