@@ -16,9 +16,6 @@ using ECommunicationServer.Portal;
 using ECommunicationServer.Portal.Client;
 using ECommunicationServer.RequestProcessing;
 using ECommunicationServer.Tasks;
-using ServicesSet1 = ECommunicationServer.Services;
-using ServicesSet2 = ECommunicationServer.Services;
-using ServicesSet3 = ECommunicationServer.Services;
 
 namespace ECommunicationServer
 {
@@ -477,7 +474,7 @@ namespace ECommunicationServer
 
         #region stavPojisteniB2B
         
-        public ServicesSet1.StavPojisteniWebReference.stavPojisteniB2BOdpoved Process_stavPojisteniB2B(ServicesSet1.StavPojisteniWebReference.stavPojisteniB2B request, ServerSettings settingsOverride, bool bypassCacheSearch)
+        public Services.StavPojisteniWebReference.stavPojisteniB2BOdpoved Process_stavPojisteniB2B(Services.StavPojisteniWebReference.stavPojisteniB2B request, ServerSettings settingsOverride, bool bypassCacheSearch)
         {
             if (request == null)
                 throw new ArgumentNullException("request");
@@ -491,7 +488,7 @@ namespace ECommunicationServer
             if (request.kDatu < SqlDateTime.MinValue.Value || request.kDatu > SqlDateTime.MaxValue.Value)
                 throw new ArgumentOutOfRangeException("request.kDatu", string.Format("Value request.kDatu '{0}' is out of range.", request.kDatu));
 
-            ServicesSet1.StavPojisteniWebReference.stavPojisteniB2BOdpoved response = null;
+            Services.StavPojisteniWebReference.stavPojisteniB2BOdpoved response = null;
             this.RemoteExecute(new RemoteMethodInvoker((c, u) =>
                 {
                     if (settingsOverride != null | bypassCacheSearch)
@@ -505,7 +502,7 @@ namespace ECommunicationServer
 
         #region stavSmlouvyICPICPPB2B
 
-        public ServicesSet1.StavSmlouvyWebReference.stavSmlouvyICPICPPB2BOdpoved Process_stavSmlouvyICPICPPB2B(ServicesSet1.StavSmlouvyWebReference.stavSmlouvyICPICPPB2BZadost request, ServerSettings settingsOverride, bool bypassCacheSearch)
+        public Services.StavSmlouvyWebReference.stavSmlouvyICPICPPB2BOdpoved Process_stavSmlouvyICPICPPB2B(Services.StavSmlouvyWebReference.stavSmlouvyICPICPPB2BZadost request, ServerSettings settingsOverride, bool bypassCacheSearch)
         {
             if (request == null)
                 throw new ArgumentNullException("request");
@@ -519,7 +516,7 @@ namespace ECommunicationServer
             if (request.kDatu < SqlDateTime.MinValue.Value || request.kDatu > SqlDateTime.MaxValue.Value)
                 throw new ArgumentOutOfRangeException("request.kDatu", string.Format("Value request.kDatu '{0}' is out of range.", request.kDatu));
 
-            ServicesSet1.StavSmlouvyWebReference.stavSmlouvyICPICPPB2BOdpoved response = null;
+            Services.StavSmlouvyWebReference.stavSmlouvyICPICPPB2BOdpoved response = null;
             this.RemoteExecute(new RemoteMethodInvoker((c, u) =>
                 {
                     if (settingsOverride != null | bypassCacheSearch)
@@ -533,7 +530,7 @@ namespace ECommunicationServer
 
         #region InfoRegPojKeKapitaci
 
-        public ServicesSet1.InfoRegPojKeKapitaciWebReference.kapitacniRegistraceResponse Process_InfoRegPojKeKapitaciB2B(ServicesSet1.InfoRegPojKeKapitaciWebReference.kapitacniRegistrace request, ServerSettings settingsOverride, bool bypassCacheSearch)
+        public Services.InfoRegPojKeKapitaciWebReference.kapitacniRegistraceResponse Process_InfoRegPojKeKapitaciB2B(Services.InfoRegPojKeKapitaciWebReference.kapitacniRegistrace request, ServerSettings settingsOverride, bool bypassCacheSearch)
         {
             if (request == null)
                 throw new ArgumentNullException("request");
@@ -547,7 +544,7 @@ namespace ECommunicationServer
             if (request.kDatu < SqlDateTime.MinValue.Value || request.kDatu > SqlDateTime.MaxValue.Value)
                 throw new ArgumentOutOfRangeException("request.kDatu", string.Format("Value request.kDatu '{0}' is out of range.", request.kDatu));
 
-            ServicesSet1.InfoRegPojKeKapitaciWebReference.kapitacniRegistraceResponse response = null;
+            Services.InfoRegPojKeKapitaciWebReference.kapitacniRegistraceResponse response = null;
             this.RemoteExecute(new RemoteMethodInvoker((c, u) =>
                 {
                     if (settingsOverride != null | bypassCacheSearch)
@@ -561,7 +558,7 @@ namespace ECommunicationServer
 
         #region OvereniPoskytnutePece
 
-        public ServicesSet1.OvereniPoskytnutePeceWebReference.overeniPoskytnutePeceOdpovedTyp Process_OvereniPoskytnutePeceB2B(ServicesSet1.OvereniPoskytnutePeceWebReference.overeniPoskytnutePeceTyp request, ServerSettings settingsOverride)
+        public Services.OvereniPoskytnutePeceWebReference.overeniPoskytnutePeceOdpovedTyp Process_OvereniPoskytnutePeceB2B(Services.OvereniPoskytnutePeceWebReference.overeniPoskytnutePeceTyp request, ServerSettings settingsOverride)
         {
             if (request == null)
                 throw new ArgumentNullException("request");
@@ -575,7 +572,7 @@ namespace ECommunicationServer
             if (request.teloPozadavku.kodyPece == null || request.teloPozadavku.kodyPece.Length < 1)
                 throw new ArgumentNullException("request.teloPozadavku.kodyPece");
 
-            ServicesSet1.OvereniPoskytnutePeceWebReference.overeniPoskytnutePeceOdpovedTyp response = null;
+            Services.OvereniPoskytnutePeceWebReference.overeniPoskytnutePeceOdpovedTyp response = null;
             this.RemoteExecute(new RemoteMethodInvoker((c, u) =>
                 {
                     if (settingsOverride != null)
@@ -589,7 +586,7 @@ namespace ECommunicationServer
 
         #region RegistracePojistencePZS
 
-        public ServicesSet2.RegistracePojistenceWebReference.registracePojistenceResponse Process_RegistracePojistencePZSB2B(ServicesSet2.RegistracePojistenceWebReference.registracePojistenceTyp request, ServerSettings settingsOverride, bool bypassCacheSearch)
+        public Services.RegistracePojistenceWebReference.registracePojistenceResponse Process_RegistracePojistencePZSB2B(Services.RegistracePojistenceWebReference.registracePojistenceTyp request, ServerSettings settingsOverride, bool bypassCacheSearch)
         {
             if (request == null)
                 throw new ArgumentNullException("request");
@@ -603,7 +600,7 @@ namespace ECommunicationServer
                     throw new ArgumentOutOfRangeException("request.kDatu", string.Format("Value request.kDatu '{0}' is out of range.", request.kDatu));
             }
 
-            ServicesSet2.RegistracePojistenceWebReference.registracePojistenceResponse response = null;
+            Services.RegistracePojistenceWebReference.registracePojistenceResponse response = null;
             this.RemoteExecute(new RemoteMethodInvoker((c, u) =>
                 {
                     if (settingsOverride != null | bypassCacheSearch)
@@ -617,14 +614,14 @@ namespace ECommunicationServer
 
         #region ZiskejInfoOUcetu
 
-        public ServicesSet3.ZiskejInfoOUctuWebReference.ZiskejInfoOUctuB2BOdpovedTyp Process_ZiskejInfoOUctuB2B(ServerSettings settingsOverride)
+        public Services.ZiskejInfoOUctuWebReference.ZiskejInfoOUctuB2BOdpovedTyp Process_ZiskejInfoOUctuB2B(ServerSettings settingsOverride)
         {
-            ServicesSet3.ZiskejInfoOUctuWebReference.ZiskejInfoOUctuB2BOdpovedTyp response = null;
+            Services.ZiskejInfoOUctuWebReference.ZiskejInfoOUctuB2BOdpovedTyp response = null;
             this.RemoteExecute(new RemoteMethodInvoker((c, u) =>
                 {
                     ServerContext.CheckAuthorization(u, Role.Administrator);
 
-                    response = RequestProcessor.Process_ZiskejInfoOUctuB2B(new ServicesSet3.ZiskejInfoOUctuWebReference.ZiskejInfoOUctuB2BPozadavekTyp(), settingsOverride);
+                    response = RequestProcessor.Process_ZiskejInfoOUctuB2B(new Services.ZiskejInfoOUctuWebReference.ZiskejInfoOUctuB2BPozadavekTyp(), settingsOverride);
                 }));
             return response;
         }
