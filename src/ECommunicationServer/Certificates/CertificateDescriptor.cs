@@ -267,10 +267,10 @@ namespace ECommunicationServer.Certificates
 						try
 						{
 							h = NativeMethods.CertOpenStore(
-								10, // CERT_STORE_PROV_SYSTEM
+								NativeMethods.CERT_STORE_PROV_SYSTEM,
 								0,
 								IntPtr.Zero,
-								0x5C000, // CERT_SYSTEM_STORE_SERVICES | CERT_STORE_READONLY_FLAG | CERT_STORE_OPEN_EXISTING_FLAG
+								NativeMethods.CERT_SYSTEM_STORE_SERVICES | NativeMethods.CERT_STORE_READONLY_FLAG | NativeMethods.CERT_STORE_OPEN_EXISTING_FLAG,
 								currSrv + "\\My");
 
 							// The last Win32 error is read straight away, before any other call
