@@ -359,7 +359,7 @@ namespace ECommunicationServer.Persistence
       {
         return null;
       }
-      return (DateTime?)(DateTime)obj;
+      return (DateTime)obj;
     }
 
     /// <summary>

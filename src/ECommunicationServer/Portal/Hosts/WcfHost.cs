@@ -207,13 +207,13 @@ namespace ECommunicationServer.Portal.Hosts
       }
       // Both the .NET default and the OLE Automation zero date count as "not supplied", because
       // either can arrive from a client that left the date empty.
-      if ((DateTime)kDatu == default(DateTime) || (DateTime)kDatu == DateTime.FromOADate(0))
+      if (kDatu == default(DateTime) || kDatu == DateTime.FromOADate(0))
       {
         throw new ArgumentNullException("kDatu");
       }
       // Dates outside the SQL Server datetime range (1753-01-01 to 9999-12-31) are rejected here,
       // before they can reach cache persistence.
-      if ((DateTime)kDatu < SqlDateTime.MinValue.Value || (DateTime)kDatu > SqlDateTime.MaxValue.Value)
+      if (kDatu < SqlDateTime.MinValue.Value || kDatu > SqlDateTime.MaxValue.Value)
       {
         throw new ArgumentOutOfRangeException("kDatu", string.Format("Value kDatu '{0}' is out of range.", kDatu));
       }
@@ -253,11 +253,11 @@ namespace ECommunicationServer.Portal.Hosts
       {
         throw new ArgumentOutOfRangeException("icp_icpp", icp_icpp, "Argument is out of range of valid values.");
       }
-      if ((DateTime)kDatu == default(DateTime) || (DateTime)kDatu == DateTime.FromOADate(0))
+      if (kDatu == default(DateTime) || kDatu == DateTime.FromOADate(0))
       {
         throw new ArgumentNullException("kDatu");
       }
-      if ((DateTime)kDatu < SqlDateTime.MinValue.Value || (DateTime)kDatu > SqlDateTime.MaxValue.Value)
+      if (kDatu < SqlDateTime.MinValue.Value || kDatu > SqlDateTime.MaxValue.Value)
       {
         throw new ArgumentOutOfRangeException("kDatu", string.Format("Value kDatu '{0}' is out of range.", kDatu));
       }
@@ -291,11 +291,11 @@ namespace ECommunicationServer.Portal.Hosts
         throw new ArgumentNullException("cisloPojistence");
       }
       // Unlike the other queries, a missing date here means today rather than an error.
-      if ((DateTime)kDatu == default(DateTime) || (DateTime)kDatu == DateTime.FromOADate(0))
+      if (kDatu == default(DateTime) || kDatu == DateTime.FromOADate(0))
       {
         kDatu = new WcfDate(DateTime.Today);
       }
-      if ((DateTime)kDatu < SqlDateTime.MinValue.Value || (DateTime)kDatu > SqlDateTime.MaxValue.Value)
+      if (kDatu < SqlDateTime.MinValue.Value || kDatu > SqlDateTime.MaxValue.Value)
       {
         throw new ArgumentOutOfRangeException("kDatu", string.Format("Value kDatu '{0}' is out of range.", kDatu));
       }
