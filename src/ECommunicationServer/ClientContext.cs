@@ -214,8 +214,6 @@ namespace ECommunicationServer
             else if (!string.IsNullOrWhiteSpace(proxySettings.Url))
                 serverAddress = Regex.Replace(proxySettings.Url, @"\{server\}", serverUrl, RegexOptions.IgnoreCase);
 
-            var credentials = this.Credentials;
-
             var proxyParameters = new Dictionary<string, string>();
             foreach (KeyValueConfigurationElement param in proxySettings.Settings)
             {
@@ -239,7 +237,7 @@ namespace ECommunicationServer
             }
 
             var proxy = (IProxy)Activator.CreateInstance(proxyType);
-            proxy.Initialize(serverAddress, credentials, proxyParameters);
+            proxy.Initialize(serverAddress, this.Credentials, proxyParameters);
 
             return proxy;
         }

@@ -318,11 +318,10 @@ namespace ECommunicationServer.Cache
 					// midnight of the 10th. With 2, it is midnight of the 9th.
 					return now.Date.AddDays(1 - cacheExpiration);
 				case TimeUnits.CalendaryYears:
-					DateTime now0 = now.Date;
 					// Example: an expiry of 1 in the year Y gives January 1 of Y, so a record made
 					// at the end of the previous year is already stale. An expiry of 0 gives a
 					// date in the future and matches nothing.
-					return new DateTime(now0.Year - cacheExpiration + 1, 1, 1);
+					return new DateTime(now.Year - cacheExpiration + 1, 1, 1);
 
 				default:
 					throw new System.ComponentModel.InvalidEnumArgumentException(

@@ -74,10 +74,6 @@ namespace ECommunicationServer.Cache
 						return DeserializeResponse<T>(reader);
 		}
 
-		/// <summary>
-		/// The namespace object built here is never passed to Deserialize, so it has no effect on
-		/// reading.
-		/// </summary>
 		public static T DeserializeResponse<T>(XmlReader reader)
 			where T : class, new()
 		{
@@ -86,8 +82,6 @@ namespace ECommunicationServer.Cache
 
 			XmlRootAttribute xmlRootAttr = GetXmlRootAttribute<T>();
 			XmlSerializer serializer = _serializers.GetOrAdd(typeof(T), K => new XmlSerializer(K, xmlRootAttr));
-			XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
-			ns.Add("", xmlRootAttr.Namespace);
 			return (T)serializer.Deserialize(reader);
 		}
 

@@ -89,9 +89,7 @@ namespace ECommunicationServer.RequestProcessing {
             if (ctx == null)
                 throw new ArgumentNullException("ctx");
 
-            var response = Singleton<OvereniPoskytnutePeceB2BWebMethodWrapper>.Instance.ProcessRequest(request, settingsOverride);
-
-            return response;
+            return Singleton<OvereniPoskytnutePeceB2BWebMethodWrapper>.Instance.ProcessRequest(request, settingsOverride);
         }
 
         public static registracePojistenceResponse Process_RegistracePojistencePZSB2B(registracePojistenceTyp request, CallContext ctx, string gwUser, ECommunicationServer.Configuration.ServerSettings settingsOverride, bool bypassCacheSearch) {

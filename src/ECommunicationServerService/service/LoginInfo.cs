@@ -92,11 +92,7 @@ namespace ECommunicationServerService.service
         /// </summary>
         public string ServerName
         {
-            get
-            {
-                String machineName = Environment.MachineName;
-                return machineName;
-            }
+            get { return Environment.MachineName; }
         }
 
         public string ServerPort
@@ -156,8 +152,7 @@ namespace ECommunicationServerService.service
                 }
             }
 
-            LoginInfo result = new LoginInfo(aisDbId, actualAisUserId, actualAisAuthUserId, actualCompName, actualClientId, actualG2ExtendedInfo, actualClientVer, actualAisType, actualAisUrl);
-            return result;
+            return new LoginInfo(aisDbId, actualAisUserId, actualAisAuthUserId, actualCompName, actualClientId, actualG2ExtendedInfo, actualClientVer, actualAisType, actualAisUrl);
         }
 
         /// <summary>

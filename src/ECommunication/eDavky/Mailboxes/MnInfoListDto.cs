@@ -17,12 +17,12 @@ namespace ECommunication.eDavky.Mailboxes
         IMailboxMessageInfoRecord[] IMmInfoList.AdditionalItems
         {
             // A null field comes back as null through the interface.
-            get { IMailboxMessageInfoRecord[] value = this.AdditionalItems; return value; }
+            get { return this.AdditionalItems; }
         }
 
         IMailboxMessageInfoRecord[] IMmInfoList.Items
         {
-            get { IMailboxMessageInfoRecord[] value = this.Items; return value; }
+            get { return this.Items; }
         }
     }
 }
