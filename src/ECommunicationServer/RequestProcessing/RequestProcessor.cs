@@ -41,7 +41,7 @@ namespace ECommunicationServer.RequestProcessing {
         /// Validates, looks up the cache by insurance number and date, and otherwise calls the
         /// service and stores usable answers.
         /// </summary>
-        public static kapitacniRegistraceResponse Process_InfoRegPojKeKapitaciB2B(kapitacniRegistrace request, CallContext ctx, string gwUser, ECommunicationServer.Configuration.ServerSettings settingsOverride, bool bypassCacheSearch) {
+        public static kapitacniRegistraceResponse Process_InfoRegPojKeKapitaciB2B(kapitacniRegistrace request, CallContext ctx, string gwUser, ServerSettings settingsOverride, bool bypassCacheSearch) {
             if (request == null)
                 throw new ArgumentNullException("request");
             if (string.IsNullOrEmpty(request.cisloPojistence))
@@ -76,7 +76,7 @@ namespace ECommunicationServer.RequestProcessing {
         /// <summary>
         /// This call never reads from or writes to the cache.
         /// </summary>
-        public static overeniPoskytnutePeceOdpovedTyp Process_OvereniPoskytnutePeceB2B(overeniPoskytnutePeceTyp request, CallContext ctx, string gwUser, ECommunicationServer.Configuration.ServerSettings settingsOverride) {
+        public static overeniPoskytnutePeceOdpovedTyp Process_OvereniPoskytnutePeceB2B(overeniPoskytnutePeceTyp request, CallContext ctx, string gwUser, ServerSettings settingsOverride) {
             if (request == null)
                 throw new ArgumentNullException("request");
             if (request.teloPozadavku == null)
@@ -92,7 +92,7 @@ namespace ECommunicationServer.RequestProcessing {
             return Singleton<OvereniPoskytnutePeceB2BWebMethodWrapper>.Instance.ProcessRequest(request, settingsOverride);
         }
 
-        public static registracePojistenceResponse Process_RegistracePojistencePZSB2B(registracePojistenceTyp request, CallContext ctx, string gwUser, ECommunicationServer.Configuration.ServerSettings settingsOverride, bool bypassCacheSearch) {
+        public static registracePojistenceResponse Process_RegistracePojistencePZSB2B(registracePojistenceTyp request, CallContext ctx, string gwUser, ServerSettings settingsOverride, bool bypassCacheSearch) {
             if (request == null)
                 throw new ArgumentNullException("request");
             if (string.IsNullOrEmpty(request.cisloPojistence))
@@ -126,7 +126,7 @@ namespace ECommunicationServer.RequestProcessing {
             return response;
         }
 
-        public static stavPojisteniB2BOdpoved Process_stavPojisteniB2B(stavPojisteniB2B request, CallContext ctx, string gwUser, ECommunicationServer.Configuration.ServerSettings settingsOverride, bool bypassCacheSearch) {
+        public static stavPojisteniB2BOdpoved Process_stavPojisteniB2B(stavPojisteniB2B request, CallContext ctx, string gwUser, ServerSettings settingsOverride, bool bypassCacheSearch) {
             if (request == null)
                 throw new ArgumentNullException("request");
             if (string.IsNullOrEmpty(request.cisloPojistence))
@@ -151,7 +151,7 @@ namespace ECommunicationServer.RequestProcessing {
             return response;
         }
 
-        public static stavSmlouvyICPICPPB2BOdpoved Process_stavSmlouvyICPICPPB2B(stavSmlouvyICPICPPB2BZadost request, CallContext ctx, string gwUser, ECommunicationServer.Configuration.ServerSettings settingsOverride, bool bypassCacheSearch) {
+        public static stavSmlouvyICPICPPB2BOdpoved Process_stavSmlouvyICPICPPB2B(stavSmlouvyICPICPPB2BZadost request, CallContext ctx, string gwUser, ServerSettings settingsOverride, bool bypassCacheSearch) {
             if (request == null)
                 throw new ArgumentNullException("request");
             // Valid numbers have 1 to 8 digits, 1 through 99999999.
@@ -186,7 +186,7 @@ namespace ECommunicationServer.RequestProcessing {
         /// A null request becomes an empty one. This call has no validation, no cache and no call
         /// context.
         /// </summary>
-        public static ZiskejInfoOUctuB2BOdpovedTyp Process_ZiskejInfoOUctuB2B(ZiskejInfoOUctuB2BPozadavekTyp request, ECommunicationServer.Configuration.ServerSettings settingsOverride) {
+        public static ZiskejInfoOUctuB2BOdpovedTyp Process_ZiskejInfoOUctuB2B(ZiskejInfoOUctuB2BPozadavekTyp request, ServerSettings settingsOverride) {
             if (request == null)
                 request = new ZiskejInfoOUctuB2BPozadavekTyp();
 

@@ -233,7 +233,7 @@ namespace ECommunicationServer.Services
         private static UserWebException UserWebExceptionFromIOException(System.IO.IOException e)
         {
             return new UserWebException(
-                Properties.Resources.B2B_COMMUNICATION_FAILURE + "\r\n" + ECommunicationServer.Properties.Resources.COMMUNICATION_BROKEN, e);
+                Properties.Resources.B2B_COMMUNICATION_FAILURE + "\r\n" + Properties.Resources.COMMUNICATION_BROKEN, e);
         }
 
         #endregion // Private Methods
